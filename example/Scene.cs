@@ -19,8 +19,8 @@ public class Scene
     {
         Fill(new GameObject("SoundPalette").AddComponent<SoundPalette>(), new Dictionary<string, object>());
         Fill(new GameObject("HUDSceneCtrl").AddComponent<HUDSceneCtrl>(), hudRefs);
-        new GameObject("ItemIapAds");
-        new GameObject("ItemIap50");
+        refs["ItemIapAds"] = new GameObject("ItemIapAds");
+        refs["ItemIap50"] = new GameObject("ItemIap50");
         var layer = new GameObject("BuyDiamondLayer");
         layer.SetActive(false);
         popup = Fill(layer.AddComponent<BuyDiamondLayerCtrl>(), refs);
@@ -44,6 +44,9 @@ public class Scene
     }
 
     public string Text(string name) => ((Text) refs[name]).text;
+
+    public string HudMessage =>
+        ((GameObject) hudRefs["messageLayer"]).activeSelf ? ((Text) hudRefs["messageText"]).text : null;
 
     public bool Active(string name) => (refs[name] as GameObject ?? ((Component) refs[name]).gameObject).activeSelf;
 
@@ -72,8 +75,7 @@ public class Scene
             foreach (var (name, value) in refs)
                 if (Active(name))
                     lines.Add(value is Text text ? $"  {name}: {text.text}{(text.font == null ? "" : $" [{text.font.name}]")}" : $"  {name}");
-        if (((GameObject) hudRefs["messageLayer"]).activeSelf)
-            lines.Add($"HUD message: {((Text) hudRefs["messageText"]).text}");
+        if (HudMessage != null) lines.Add($"HUD message: {HudMessage}");
         return string.Join(Environment.NewLine, lines);
     }
 }
