@@ -162,11 +162,11 @@ public class BuyDiamondLayerCtrl : MonoBehaviour
         
         // These content labels are only switched on here and never switched off, so their
         // visibility from the last time the popup was open carries over.
-        if (!SingletonMono<MainGameManager>.Instance.mainGameConfigs.IsShowContentBuyBall)
+        if (SingletonMono<MainGameManager>.Instance.mainGameConfigs.IsShowContentBuyBall)
         {
             contentAllBallsText.gameObject.SetActive(true);
         }
-        if (!SingletonMono<MainGameManager>.Instance.mainGameConfigs.IsShowContentBuySong)
+        if (SingletonMono<MainGameManager>.Instance.mainGameConfigs.IsShowContentBuySong)
         {
             contentAllSongText.gameObject.SetActive(true);
         }
@@ -283,6 +283,8 @@ public class BuyDiamondLayerCtrl : MonoBehaviour
     public void Show()
     {
         SoundPalette.Instance.PlaySoundEffect(SoundPalette.SOUND_EFFECT.POPUP_OPEN);
+        // Kills a Hide still running, so its OnComplete can't deactivate the popup opened here.
+        content.DOKill();
         this.gameObject.SetActive(true);
         // Scales open from whatever Y scale content currently has; Hide leaves it at 0, which sets
         // up the next Show.

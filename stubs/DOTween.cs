@@ -48,6 +48,9 @@ namespace DG.Tweening
         public static Tween DOMove(this Transform target, Vector3 endValue, float duration) =>
             new Tween(() => target.position = endValue);
 
+        // Play() finishes every tween at once, so none is left running to kill.
+        public static int DOKill(this Component target, bool complete = false) => 0;
+
         public static Tween DOText(this Text target, string endValue, float duration, bool richTextEnabled,
             ScrambleMode scrambleMode) => new Tween(() => target.text = endValue);
     }
