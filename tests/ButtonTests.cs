@@ -4,7 +4,7 @@ using Evvezo.Utils;
 using Xunit;
 
 /// <summary>
-/// The popup's buttons and restoring bought bundles on open (issue 3).
+/// The popup's buttons and restoring bought bundles on open.
 /// </summary>
 public class ButtonTests : PopupTest
 {

@@ -2,7 +2,7 @@ using Evvezo.Utils;
 using Xunit;
 
 /// <summary>
-/// Opening and closing the popup, and following language changes (issue 2).
+/// Opening and closing the popup, and following language changes.
 /// </summary>
 public class PopupTests : PopupTest
 {
