@@ -67,11 +67,11 @@ public class BuyDiamondLayerCtrl : MonoBehaviour
 
         // Matching is by exact productID, so an id missing from the config leaves that label at
         // its scene text, and a duplicate id overwrites the earlier one with the last entry.
-        for (int i = 0; i < Singleton<ConfigManager>.instance.configIAPData.iapDataList.Count; i++)
+        for (int i = 0; i < Singleton<ConfigManager>.Instance.configIAPData.iapDataList.Count; i++)
         {
-            Debug.LogError(Singleton<ConfigManager>.instance.configIAPData.iapDataList[i].productID);
-            Debug.LogError(Singleton<ConfigManager>.instance.configIAPData.iapDataList[i].Discount);
-            if (string.Compare(Singleton<ConfigManager>.instance.configIAPData.iapDataList[i].productID,
+            Debug.LogError(Singleton<ConfigManager>.Instance.configIAPData.iapDataList[i].productID);
+            Debug.LogError(Singleton<ConfigManager>.Instance.configIAPData.iapDataList[i].Discount);
+            if (string.Compare(Singleton<ConfigManager>.Instance.configIAPData.iapDataList[i].productID,
                     "galaxyrun.500diamonds") == 0)
             {
                 // Shows the pre-discount price from the sale price: sale * 100 / (100 - Discount).
@@ -80,52 +80,52 @@ public class BuyDiamondLayerCtrl : MonoBehaviour
                 // currency is.
                 price500NormalText.text = "¥" +
                                           (IAPService.Instance.GetLocalPriceInt(
-                                              Singleton<ConfigManager>.instance.configIAPData.iapDataList[i]
+                                              Singleton<ConfigManager>.Instance.configIAPData.iapDataList[i]
                                                   .productID, 8f) * 100f /
-                                           (100 - Singleton<ConfigManager>.instance.configIAPData.iapDataList[i]
+                                           (100 - Singleton<ConfigManager>.Instance.configIAPData.iapDataList[i]
                                                .Discount)).ToString("f2");
                 txtDiscount500.text =
-                    $"{Singleton<ConfigManager>.instance.configIAPData.iapDataList[i].Discount.ToString()}%";
+                    $"{Singleton<ConfigManager>.Instance.configIAPData.iapDataList[i].Discount.ToString()}%";
             }
 
-            if (string.Compare(Singleton<ConfigManager>.instance.configIAPData.iapDataList[i].productID,
+            if (string.Compare(Singleton<ConfigManager>.Instance.configIAPData.iapDataList[i].productID,
                     "galaxyrun.1500diamonds") == 0)
             {
                 // Same back-calculation as the 500 pack, falling back to 15 when no local price is
                 // known. Example: 15 at Discount 25 gives 15 * 100 / 75 = 20.00.
                 price1500NormalText.text = "¥" +
                                            (IAPService.Instance.GetLocalPriceInt(
-                                               Singleton<ConfigManager>.instance.configIAPData.iapDataList[i]
+                                               Singleton<ConfigManager>.Instance.configIAPData.iapDataList[i]
                                                    .productID, 15f) * 100f /
-                                            (100 - Singleton<ConfigManager>.instance.configIAPData.iapDataList[i]
+                                            (100 - Singleton<ConfigManager>.Instance.configIAPData.iapDataList[i]
                                                 .Discount)).ToString("f2");
                 txtDiscount1500.text =
-                    $"{Singleton<ConfigManager>.instance.configIAPData.iapDataList[i].Discount.ToString()}%";
+                    $"{Singleton<ConfigManager>.Instance.configIAPData.iapDataList[i].Discount.ToString()}%";
             }
 
             // This pack only gets a struck-through normal price; no discount label is filled for
             // it.
-            if (string.Compare(Singleton<ConfigManager>.instance.configIAPData.iapDataList[i].productID,
+            if (string.Compare(Singleton<ConfigManager>.Instance.configIAPData.iapDataList[i].productID,
                     "galaxyrun.collectionpack") == 0)
                 priceAllSongsText.text = "¥" +
                                          (IAPService.Instance.GetLocalPriceInt(
-                                             Singleton<ConfigManager>.instance.configIAPData.iapDataList[i]
+                                             Singleton<ConfigManager>.Instance.configIAPData.iapDataList[i]
                                                  .productID, 12f) * 100f /
-                                          (100 - Singleton<ConfigManager>.instance.configIAPData.iapDataList[i]
+                                          (100 - Singleton<ConfigManager>.Instance.configIAPData.iapDataList[i]
                                               .Discount)).ToString("f2");
             // The ball pack's normal price is fixed text and ignores both the local price and
             // Discount from the config.
-            if (string.Compare(Singleton<ConfigManager>.instance.configIAPData.iapDataList[i].productID,
+            if (string.Compare(Singleton<ConfigManager>.Instance.configIAPData.iapDataList[i].productID,
                     "galaxyrun.decotionpack") == 0)
                 priceAllBallsText.text = "¥158";
-            if (string.Compare(Singleton<ConfigManager>.instance.configIAPData.iapDataList[i].productID,
+            if (string.Compare(Singleton<ConfigManager>.Instance.configIAPData.iapDataList[i].productID,
                     "galaxyrun.removeads") == 0)
                 txtDiscount50.text =
-                    $"{Singleton<ConfigManager>.instance.configIAPData.iapDataList[i].Discount.ToString()}%";
-            if (string.Compare(Singleton<ConfigManager>.instance.configIAPData.iapDataList[i].productID,
+                    $"{Singleton<ConfigManager>.Instance.configIAPData.iapDataList[i].Discount.ToString()}%";
+            if (string.Compare(Singleton<ConfigManager>.Instance.configIAPData.iapDataList[i].productID,
                     "galaxyrun.vippass") == 0)
                 txtDiscountVip.text =
-                    $"{Singleton<ConfigManager>.instance.configIAPData.iapDataList[i].Discount.ToString()}%";
+                    $"{Singleton<ConfigManager>.Instance.configIAPData.iapDataList[i].Discount.ToString()}%";
         }
 
         // GameObject.Find only sees active objects, so these rows are hidden only if they are
@@ -213,7 +213,7 @@ public class BuyDiamondLayerCtrl : MonoBehaviour
         removeAdsText.text = $"{SingletonMono<CyraraLocalization>.Instance.GetString(401)}".ToUpper();
         // Also refreshes the diamond counter, so a language change resets any running count-up
         // text.
-        lbDiamond.text = Singleton<PlayerDataService>.instance.GetPlayerData().diamond.ToString();
+        lbDiamond.text = Singleton<PlayerDataService>.Instance.GetPlayerData().diamond.ToString();
     }
 
     private void OnDisable()
@@ -396,7 +396,7 @@ public class BuyDiamondLayerCtrl : MonoBehaviour
         {
             Singleton<PlayerDataService>.Instance.AddDiamond(
                 SingletonMono<MainGameManager>.Instance.mainGameConfigs.DIAMOND_VIDEO_IAP_500);
-            lbDiamond.text = Singleton<PlayerDataService>.instance.GetPlayerData().diamond.ToString();
+            lbDiamond.text = Singleton<PlayerDataService>.Instance.GetPlayerData().diamond.ToString();
             string message = string.Format(SingletonMono<CyraraLocalization>.Instance.GetString(814));
             HUDSceneCtrl.Instance.ShowMessageLayer(message);
         }
@@ -419,7 +419,7 @@ public class BuyDiamondLayerCtrl : MonoBehaviour
         {
             Singleton<PlayerDataService>.Instance.AddDiamond(
                 SingletonMono<MainGameManager>.Instance.mainGameConfigs.DIAMOND_VIDEO_IAP_1500);
-            lbDiamond.text = Singleton<PlayerDataService>.instance.GetPlayerData().diamond.ToString();
+            lbDiamond.text = Singleton<PlayerDataService>.Instance.GetPlayerData().diamond.ToString();
             string message = string.Format(SingletonMono<CyraraLocalization>.Instance.GetString(814));
             HUDSceneCtrl.Instance.ShowMessageLayer(message);
         }
@@ -517,7 +517,7 @@ public class BuyDiamondLayerCtrl : MonoBehaviour
         SingletonMono<AnalycticService>.Instance.LogEvent("RV_Diamond");
         lbDiamond.DOText(toVal.ToString(), 1, false, ScrambleMode.Numerals).SetDelay(0.5f).OnComplete((() =>
         {
-            lbDiamond.text = Singleton<PlayerDataService>.instance.GetPlayerData().diamond.ToString();
+            lbDiamond.text = Singleton<PlayerDataService>.Instance.GetPlayerData().diamond.ToString();
         })).Play();
     }
 }

@@ -10,7 +10,6 @@ namespace Evvezo.Utils
         private static T _instance;
 
         public static T Instance => _instance ??= new T();
-        public static T instance => Instance;
     }
 
     /// <summary>
