@@ -234,7 +234,7 @@ public class BuyDiamondLayerCtrl : MonoBehaviour
         if (Singleton<PlayerDataService>.Instance.GetPlayerData().IapDictionary.ContainsKey("galaxyrun.collectionpack") &&
             Singleton<PlayerDataService>.Instance.GetPlayerData().IapDictionary["galaxyrun.collectionpack"])
         {
-            Singleton<PlayerDataService>.Instance.UnClockSongs();
+            Singleton<PlayerDataService>.Instance.UnlockSongs();
             btnBuyAllSongs.gameObject.SetActive(false);
             Singleton<PlayerDataService>.Instance.GetPlayerData().IapPurchase.IsBuySongs = true;
             Singleton<PlayerDataService>.Instance.SavePlayerData();
@@ -243,8 +243,8 @@ public class BuyDiamondLayerCtrl : MonoBehaviour
         if (Singleton<PlayerDataService>.Instance.GetPlayerData().IapDictionary.ContainsKey("galaxyrun.decotionpack") &&
             Singleton<PlayerDataService>.Instance.GetPlayerData().IapDictionary["galaxyrun.decotionpack"])
         {
-            Singleton<PlayerDataService>.Instance.UnClockBalls();
-            Singleton<PlayerDataService>.Instance.UnCLockRoads();
+            Singleton<PlayerDataService>.Instance.UnlockBalls();
+            Singleton<PlayerDataService>.Instance.UnlockRoads();
             btnBuyAllBalls.gameObject.SetActive(false);
             Singleton<PlayerDataService>.Instance.GetPlayerData().IapPurchase.IsBuyBalls = true;
             Singleton<PlayerDataService>.Instance.SavePlayerData();
@@ -255,9 +255,9 @@ public class BuyDiamondLayerCtrl : MonoBehaviour
         if (Singleton<PlayerDataService>.Instance.GetPlayerData().IapDictionary.ContainsKey("galaxyrun.vippass") &&
             Singleton<PlayerDataService>.Instance.GetPlayerData().IapDictionary["galaxyrun.vippass"])
         {
-            Singleton<PlayerDataService>.Instance.UnClockBalls();
-            Singleton<PlayerDataService>.Instance.UnCLockRoads();
-            Singleton<PlayerDataService>.Instance.UnClockSongs();
+            Singleton<PlayerDataService>.Instance.UnlockBalls();
+            Singleton<PlayerDataService>.Instance.UnlockRoads();
+            Singleton<PlayerDataService>.Instance.UnlockSongs();
             bannerVipPass.gameObject.SetActive(false);
             btnBuyAllBalls.gameObject.SetActive(false);
             btnBuyAllSongs.gameObject.SetActive(false);
@@ -358,9 +358,9 @@ public class BuyDiamondLayerCtrl : MonoBehaviour
     {
         if (isSuccess)
         {
-            Singleton<PlayerDataService>.Instance.UnClockBalls();
-            Singleton<PlayerDataService>.Instance.UnCLockRoads();
-            Singleton<PlayerDataService>.Instance.UnClockSongs();
+            Singleton<PlayerDataService>.Instance.UnlockBalls();
+            Singleton<PlayerDataService>.Instance.UnlockRoads();
+            Singleton<PlayerDataService>.Instance.UnlockSongs();
             bannerVipPass.gameObject.SetActive(false);
             btnBuyAllBalls.gameObject.SetActive(false);
             btnBuyAllSongs.gameObject.SetActive(false);
@@ -443,7 +443,7 @@ public class BuyDiamondLayerCtrl : MonoBehaviour
     {
         if (isSuccess)
         {
-            Singleton<PlayerDataService>.Instance.UnClockSongs();
+            Singleton<PlayerDataService>.Instance.UnlockSongs();
             btnBuyAllSongs.gameObject.SetActive(false);
             Singleton<PlayerDataService>.Instance.GetPlayerData().IapPurchase.IsBuySongs = true;
             Singleton<PlayerDataService>.Instance.SavePlayerData();
@@ -472,8 +472,8 @@ public class BuyDiamondLayerCtrl : MonoBehaviour
     {
         if (isSuccess)
         {
-            Singleton<PlayerDataService>.Instance.UnClockBalls();
-            Singleton<PlayerDataService>.Instance.UnCLockRoads();
+            Singleton<PlayerDataService>.Instance.UnlockBalls();
+            Singleton<PlayerDataService>.Instance.UnlockRoads();
             btnBuyAllBalls.gameObject.SetActive(false);
             Singleton<PlayerDataService>.Instance.GetPlayerData().IapPurchase.IsBuyBalls = true;
             Singleton<PlayerDataService>.Instance.SavePlayerData();

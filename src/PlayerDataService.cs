@@ -35,17 +35,17 @@ public class PlayerDataService
         GetPlayerData().IapDictionary[productID] = true;
     }
 
-    public void UnClockSongs()
+    public void UnlockSongs()
     {
         GetPlayerData().IsUnlockSongs = true;
     }
 
-    public void UnClockBalls()
+    public void UnlockBalls()
     {
         GetPlayerData().IsUnlockBalls = true;
     }
 
-    public void UnCLockRoads()
+    public void UnlockRoads()
     {
         GetPlayerData().IsUnlockRoads = true;
     }
