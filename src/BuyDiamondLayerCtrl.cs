@@ -502,7 +502,7 @@ public class BuyDiamondLayerCtrl : MonoBehaviour
         {
             Singleton<PlayerDataService>.Instance.AddDiamond(
                 SingletonMono<MainGameManager>.Instance.mainGameConfigs.DIAMOND_VIDEO_REWARD);
-            OnDiamonChange();
+            OnDiamondChange();
             iconDiamond.gameObject.SetActive(false);
         })).Play();
     }
@@ -511,7 +511,7 @@ public class BuyDiamondLayerCtrl : MonoBehaviour
     /// The counter scrambles for 1 s toward the new total after 0.5 s, then is set again from the
     /// player data in case it changed during the tween.
     /// </summary>
-    private void OnDiamonChange()
+    private void OnDiamondChange()
     {
         float toVal = (float) Singleton<PlayerDataService>.Instance.GetPlayerData().diamond;
         SingletonMono<AnalycticService>.Instance.LogEvent("RV_Diamond");
