@@ -513,7 +513,7 @@ public class BuyDiamondLayerCtrl : MonoBehaviour
     /// </summary>
     private void OnDiamondChange()
     {
-        float toVal = (float) Singleton<PlayerDataService>.Instance.GetPlayerData().diamond;
+        float toVal = Singleton<PlayerDataService>.Instance.GetPlayerData().diamond;
         SingletonMono<AnalycticService>.Instance.LogEvent("RV_Diamond");
         lbDiamond.DOText(toVal.ToString(), 1, false, ScrambleMode.Numerals).SetDelay(0.5f).OnComplete((() =>
         {
